@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public partial class PlayerAudioScript : MonoBehaviour
+{
+    public AudioSource Source;
+    public AudioClip jump;
+}

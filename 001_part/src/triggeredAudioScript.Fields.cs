@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public partial class triggeredAudio : MonoBehaviour
+{
+    public AudioClip winner;
+}

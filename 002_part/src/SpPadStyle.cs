@@ -1,0 +1,6 @@
+/// <summary>
+/// How an SpAtlas pads its sprites.
+/// </summary>
+public enum SpPadStyle
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A source entry of an SpAtlas.
+/// </summary>
+[System.Serializable]
+public class SpSource
+{
+}
