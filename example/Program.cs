@@ -102,8 +102,8 @@ namespace Example
         public static string Screen()
         {
             var text = new System.Text.StringBuilder();
-            text.AppendFormat(CultureInfo.InvariantCulture, "== {0}  time {1:F2}{2}\n", Application.loadedLevelName, Time.time,
-                Time.timeScale == 0 ? "  (paused)" : "");
+            text.AppendFormat(CultureInfo.InvariantCulture, "== {0}  time {1:F2}  volume {2}{3}\n", Application.loadedLevelName, Time.time, AudioListener.volume,
+                Time.timeScale == 0 ? "  (time stopped)" : "");
             var buttons = UnityEngine.Object.FindObjectsOfType<Button>().Select(b => b.name + (b.interactable ? "" : " (off)"));
             text.AppendLine("buttons: " + string.Join(", ", buttons));
             var shown = UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.text != "" && t.name != "Shadow").Select(t => t.text);

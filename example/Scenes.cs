@@ -392,7 +392,7 @@ namespace Example
             Add<Rigidbody2D>(projectile, "gravityScale", 0f);
             Box(projectile, 0.4f, 0.4f, true);
             Add<Destroy>(projectile, "destroyTime", 3f);
-            var shooterObj = Obj("Shooter", 60, 1);
+            var shooterObj = Obj("Shooter", 60, 1.4f);
             shooterObj.tag = "shooter";
             Add<shooter>(shooterObj, "projectile", projectile, "speedFactor", 4f, "delay", 2f);
             var spin = Obj("Spin", 64, 3);

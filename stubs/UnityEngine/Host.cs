@@ -151,8 +151,7 @@ namespace UnityEngine
             foreach (var d in due)
             {
                 destroys.Remove(d);
-                var go = d.Key as GameObject;
-                if (go != null) DestroyNow(go); else DestroyComponent((Component)d.Key);
+                if (d.Key is GameObject) DestroyNow((GameObject)d.Key); else DestroyComponent((Component)d.Key);
             }
         }
 
