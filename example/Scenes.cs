@@ -453,9 +453,9 @@ namespace Example
             var shooter = go.GetComponent<BossShooterBase>();
             var fireSource = Obj("FireSource", -1.5f, 2, go.transform).transform;
             if (shooter != null) Set(shooter, "ShotForce", 5f, "ShotPrefab", shot, "FireSource", fireSource);
-            var punch = Obj("Attack", 1.5f, 1, go.transform);
+            var punch = Obj("Attack", -1.5f, 0, go.transform);
             Add<BossPunch>(punch, "Settings", new BossPunch.BossPunchSettings { Damage = 2, PunchForce = 5 });
-            Box(punch, 1, 1, true);
+            Box(punch, 1, 0.5f, true, 0.25f);
 
             var shots = new ShotSettings { min = 1, max = 3, delay = 0.3f };
             var height = Obj("HeightLimit", 0, 3).transform;
@@ -505,8 +505,9 @@ namespace Example
                     Add<RazorClawTrigger>(fight, "Setup", claw);
                     break;
                 case "TheClaw":
-                    Set(shooter, "Direction", new Vector2(1, 1));
-                    Set(boss, "Shots", shots);
+                    shotPrefab.GetComponent<Rigidbody2D>().gravityScale = 1;
+                    Set(shooter, "Direction", new Vector2(1, 1), "ShotForce", 10f);
+                    Set(boss, "Shots", shots, "ChargeForce", 20f);
                     break;
             }
         }

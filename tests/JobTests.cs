@@ -238,4 +238,102 @@ public class LevelJobTests : GameTest
         Assert.Equal("SpawnedEnemy(Clone)", Object.FindObjectOfType<SimpleEnemyScript>().name);
         Assert.True(Get<Transform>("Spin").right.y > 0, "Spin turns its body");
     }
+
+    [Fact]
+    public void J13_Checkpoints_spikes_moving_spikes_and_falls()
+    {
+        Start("04Level1");
+        Do("wait 0.1", "tap Right", "wait 2.9");
+        Assert.Equal("Checkpoint1", Object.FindObjectOfType<LevelManager>().currentCheckpoint.name);
+        Teleport(32.9f);
+        bool flickered = false;
+        for (int i = 0; i < 10; i++)
+        {
+            Do("wait 0.02");
+            flickered |= Player.GetComponent<BrightableSkeleton>().Brightness == 4;
+        }
+        Do("tap Stop", "wait 0.1");
+        Assert.Equal(7, Player.Health.Hitpoints);
+        Assert.True(Player.Health.IsImmune && flickered);
+        Assert.InRange(Player.transform.position.x, 13.5f, 15);
+        Teleport(34);
+        Do("wait 0.1");
+        Assert.Equal(4, Player.Health.Hitpoints);
+        Do("wait 1");
+        Assert.False(Player.Health.IsImmune);
+
+        Teleport(39.3f);
+        Do("wait 0.1");
+        Assert.Equal(3, Player.Health.Hitpoints);
+        Assert.True(Player.transform.position.x < 39.3f, "pushed away");
+        Do("wait 1.1");
+        Teleport(39.3f);
+        Do("wait 0.1");
+        Assert.Equal(3, Player.Health.Hitpoints);
+
+        Teleport(92, 1);
+        Do("wait 2.5");
+        Assert.Contains("[sound] fell", Out.ToString());
+        Assert.Equal(14, Player.transform.position.x, 0);
+    }
+
+    [Fact]
+    public void J14_Death_hands_over_to_the_next_character_until_game_over()
+    {
+        Start("04Level1");
+        Do("wait 0.1");
+        Player.Health.SetHitpoints(2);
+        Teleport(34);
+        Do("wait 0.1");
+        Assert.False(Player.gameObject.activeSelf);
+        Assert.Contains("[sound] death", Out.ToString());
+        Assert.Contains(Object.FindObjectsOfType<Transform>(), t => t.name == "Effect(Clone)");
+        Assert.Equal(2, SavedGame.Instance.Lives);
+        Do("wait 1.6");
+        Assert.Equal("HeroB(Clone)", Player.name);
+        Assert.True(Player.gameObject.activeInHierarchy);
+        Assert.Equal(10, Player.Health.Hitpoints);
+        Assert.Equal(0, Player.transform.position.x, 0);
+        Assert.Equal("HeroB-thumbnail", Get<Image>("Thumbnail").sprite.name);
+        Player.Health.ApplyDamage(3);
+        SceneLoader.Load("05BabyMoon", true);
+        Do("wait 0.1");
+        Assert.Equal("HeroB(Clone)", Player.name);
+        Assert.Equal(7, Player.Health.Hitpoints);
+        Assert.Equal(0, GameMaster.instance.PersistentData.GetHealth(0));
+
+        SavedGame.Instance.Lives = 1;
+        Player.Health.ApplyDamage(10);
+        Do("wait 1.6");
+        Assert.Equal("ZGameOver", Level);
+        Do("wait 3.1");
+        Assert.Equal("02Main Menu", Level);
+    }
+
+    [Fact]
+    public void J15_The_exit_wants_every_captive_then_jump_goes_on()
+    {
+        Start("04Level1");
+        Do("wait 0.1");
+        Teleport(104);
+        Do("wait 0.1");
+        Assert.True(Shown("FailMsg") && !Shown("SuccessMsg"));
+        Assert.False(SimpleEnemyScript.IsActive);
+        Teleport(100);
+        Do("wait 0.1");
+        Assert.False(Shown("FailMsg"));
+        Assert.True(SimpleEnemyScript.IsActive);
+        Assert.Equal("0/2", Get<Text>("CaptiveText/Normal").text);
+
+        Teleport(75);
+        Do("tap Right", "wait 1.2", "tap Stop");
+        Assert.Equal("2/2", Get<Text>("CaptiveText/Normal").text);
+        Teleport(104);
+        Do("wait 0.1");
+        Assert.True(Shown("SuccessMsg"));
+        Assert.Contains("[sound] exit-fanfare", Out.ToString());
+        Assert.False(SimpleEnemyScript.IsActive);
+        Do("tap Jump");
+        Assert.Equal("05BabyMoon", Level);
+    }
 }

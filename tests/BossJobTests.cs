@@ -1,0 +1,48 @@
+using Example;
+using UnityEngine;
+using Xunit;
+
+public class BossJobTests : GameTest
+{
+    [Fact]
+    public void J16_Each_boss_follows_fights_is_hurt_and_dies()
+    {
+        for (int i = 0; i < Scenes.Bosses.Length; i++)
+        {
+            string name = Scenes.Bosses[i];
+            Start(Scenes.Names[i + 4]);
+            if (name == "RazorClaw")
+            {
+                Assert.False(Shown("RazorClaw") || Shown("Block"));
+                Do("tap Right", "wait 1.7", "tap Stop");
+                Assert.True(Shown("RazorClaw") && Shown("Block"));
+                Do("tap Left", "wait 0.2", "tap Right", "tap Stop");
+            }
+            var boss = Object.FindObjectOfType<BossBase>();
+            float startX = boss.transform.position.x, minX = startX;
+            for (int t = 0; t < 16; t++)
+            {
+                Do("wait 0.5");
+                minX = System.Math.Min(minX, boss.transform.position.x);
+                Assert.InRange(boss.transform.position.x, boss.LeftLimit.position.x - 0.1f, boss.RightLimit.position.x + 0.1f);
+            }
+            Assert.True(minX < startX - 1, name + " follows the player");
+            Assert.NotEmpty(boss.Animation.state.Tracks);
+
+            int hp = boss.Health.hp;
+            Do("tap Right", "wait 0.8", "tap Stop");
+            for (int shot = 0; shot < 6 && boss.Health.hp == hp; shot++) Do("tap Shoot", "wait 0.5");
+            Assert.True(boss.Health.hp < hp, name + " is hurt by a shot");
+            Assert.Contains("[sound] boss-hit", Out.ToString());
+            for (int t = 0; t < 60 && Player.Health.Hitpoints == 10 && SavedGame.Instance.Lives == 3; t++) Do("wait 0.5");
+            Assert.True(Player.Health.Hitpoints < 10 || SavedGame.Instance.Lives < 3, name + " hurts the player");
+            boss.Health.hp = 1;
+            int score = GameMaster.instance.CurrentScore;
+            for (int shot = 0; shot < 6 && Shown(name); shot++) Do("tap Shoot", "wait 0.5");
+            Assert.False(Shown(name), name + " dies");
+            Assert.Equal(score + 50, GameMaster.instance.CurrentScore);
+            Assert.True(Shown("BossDefeated"));
+            if (name == "RazorClaw") Assert.False(Shown("Block"));
+        }
+    }
+}
