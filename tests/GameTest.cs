@@ -25,6 +25,7 @@ public abstract class GameTest : IDisposable
     {
         Console.SetOut(console);
         if (Directory.Exists(data)) Directory.Delete(data, true);
+        Assert.Equal(0, Host.ErrorCount);
     }
 
     /// <summary>A new run of the example: the save folder stays, everything else starts anew.</summary>

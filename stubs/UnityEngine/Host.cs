@@ -157,8 +157,10 @@ namespace UnityEngine
 
         // ---- scenes ----
 
+        /// <summary>A scene load asked for later in the frame replaces the ones asked for before it.</summary>
         internal static void QueueLoad(string name, bool additive, AsyncOperation op)
         {
+            if (!additive) loads.Clear();
             loads.Add(() => Load(name, additive, op));
         }
 
