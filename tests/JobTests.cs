@@ -110,6 +110,8 @@ public class JobTests : GameTest
         Start("02Main Menu");
         Do("wait 0.1", "tap EveryPlayButton");
         Assert.True(Shown("RecordingOn") && Shown("FaceCamOn"));
+        Do("tap FaceCamNoBtn", "tap CloseEveryplayBtn", "tap EveryPlayButton");
+        Assert.True(Shown("FaceCamOff"));
         Do("tap RecordingNoBtn");
         Assert.Equal(0, PlayerPrefs.GetInt("UserWantsRecording"));
         Assert.False(Get<Button>("FaceCamYesBtn").interactable);

@@ -52,7 +52,7 @@ public class EveryplayMainMenuController : MonoBehaviour
         // State is read again on every enable, so the panels follow changes made elsewhere.
         evrplyRec = EveryplayRecording.Instance;
 
-        updateFaceCamPanels(evrplyRec.UserWantsRecording);
+        updateFaceCamPanels(evrplyRec.UserWantsFaceCam);
 
         // The facecam section is hidden entirely when no face camera is available.
         facecCamPanel.SetActive(evrplyRec.FaceCamAvailable);
