@@ -465,11 +465,11 @@ namespace Example
                     Set(boss, "HeightLimit", height, "Shots", shots, "DPSShots", shots);
                     break;
                 case "ElectricMendoza":
-                    go.GetComponent<Rigidbody2D>().gravityScale = 0;
+                    go.GetComponent<Rigidbody2D>().gravityScale = 5.8f;
                     var route = Obj("Waypoints");
                     var points = new[] { Obj("Point1", 8, 4), Obj("Point2", 0, 6), Obj("Point3", -8, 4) }.Select(p => p.transform).ToArray();
                     Add<Waypoints>(route, "Points", points);
-                    Set(boss, "waypoints", route.GetComponent<Waypoints>(), "Shots", shots, "FlyForce", 150f);
+                    Set(boss, "waypoints", route.GetComponent<Waypoints>(), "Shots", shots, "FlyForce", 300f);
                     break;
                 case "Hubbo":
                     Set(boss, "Attack1Range", Obj("Attack1Range", 1.5f, 2, go.transform).transform,

@@ -18,6 +18,8 @@ namespace UnityEngine
         public float inertia = 1;
         public bool isKinematic;
         Vector2? movePosition;
+        Vector2 force;
+        float torque;
 
         public Vector2 worldCenterOfMass { get { return transform.position; } }
 
@@ -28,15 +30,14 @@ namespace UnityEngine
             return velocity + new Vector2(-w * r.y, w * r.x);
         }
 
+        /// <summary>An impulse changes the velocity at once; a force is applied in the next step.</summary>
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
         {
-            velocity += force / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1);
+            if (mode == ForceMode2D.Impulse) velocity += force / mass;
+            else this.force += force;
         }
 
-        public void AddTorque(float torque)
-        {
-            angularVelocity += torque / (inertia > 0 ? inertia : 1) * Time.fixedDeltaTime;
-        }
+        public void AddTorque(float torque) { this.torque += torque; }
 
         public void MovePosition(Vector2 position) { movePosition = position; }
 
@@ -48,6 +49,10 @@ namespace UnityEngine
                 movePosition = null;
             }
             if (isKinematic) return;
+            velocity += force / mass * dt;
+            angularVelocity += torque / (inertia > 0 ? inertia : 1) * dt;
+            force = Vector2.zero;
+            torque = 0;
             velocity.y += -9.81f * gravityScale * dt;
             transform.position += (Vector3)(velocity * dt);
             transform.Rotate(0, 0, angularVelocity * dt);
