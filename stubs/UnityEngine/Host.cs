@@ -220,7 +220,7 @@ namespace UnityEngine
         internal static IEnumerable<Object> FindAll(Type type)
         {
             return objects.Where(o => o.activeInHierarchy).ToList()
-                .SelectMany(o => type == typeof(GameObject) ? new Object[] { o } : o.components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray());
+                .SelectMany(o => o.components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray());
         }
 
         internal static void DontDestroyOnLoad(Object target)

@@ -13,7 +13,6 @@ namespace UnityEngine
 
         public static Vector2 zero { get { return new Vector2(0, 0); } }
         public static Vector2 up { get { return new Vector2(0, 1); } }
-        public static Vector2 left { get { return new Vector2(-1, 0); } }
         public static Vector2 right { get { return new Vector2(1, 0); } }
 
         public float sqrMagnitude { get { return x * x + y * y; } }
@@ -67,7 +66,6 @@ namespace UnityEngine
         public Vector3(float x, float y, float z = 0) { this.x = x; this.y = y; this.z = z; }
 
         public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
-        public static Vector3 up { get { return new Vector3(0, 1, 0); } }
         public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
         public static Vector3 right { get { return new Vector3(1, 0, 0); } }
 
@@ -80,8 +78,6 @@ namespace UnityEngine
             float m = magnitude;
             this = m > 1E-05f ? this / m : zero;
         }
-
-        public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 
         public static Vector3 Cross(Vector3 a, Vector3 b)
         {
@@ -107,9 +103,6 @@ namespace UnityEngine
         internal float angle;
 
         public static Quaternion identity { get { return new Quaternion(); } }
-
-        /// <summary>Stand-in addition: the host's way to make a z rotation.</summary>
-        public static Quaternion Euler(float x, float y, float z) { return new Quaternion { angle = z }; }
 
         public static Vector3 operator *(Quaternion q, Vector3 v)
         {

@@ -132,7 +132,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
         public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
 
@@ -158,7 +157,7 @@ namespace UnityEngine
                 if (SegmentEnters(start, end, c.bounds, out enter) && enter < best)
                 {
                     best = enter;
-                    hit = new RaycastHit2D { collider = c, point = start + (end - start) * enter };
+                    hit = new RaycastHit2D { collider = c };
                 }
             }
             return hit;

@@ -7,11 +7,7 @@ using UnityEngine.Events;
 
 namespace UnityEngine
 {
-    public struct UIVertex
-    {
-        public Vector3 position;
-        public Color color;
-    }
+    public struct UIVertex { }
 }
 
 namespace UnityEngine.UI
