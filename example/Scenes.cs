@@ -367,7 +367,7 @@ namespace Example
             var prefabs = CommonLevel(-10, 112, 0, 105, "05" + Bosses[0]);
             var effect = Obj("CoinEffect", 0, 0, prefabs).transform;
             Solid("Ground", -10, 88, 0, -1, GroundLayer);
-            Solid("Ground2", 96, 112, 0, -1, GroundLayer);
+            Solid("Ground2", 94, 112, 0, -1, GroundLayer);
             for (int i = 1; i <= 3; i++) Pickup<Collectables>("Coin" + i, 2 + i, effect, 10);
             Pickup<CollectableHealth>("Health", 7, effect, 0);
             Pickup<CollectableLife>("ExtraLife", 9, effect, 0);
