@@ -330,11 +330,17 @@ public class LevelJobTests : GameTest
         Teleport(75);
         Do("tap Right", "wait 1.2", "tap Stop");
         Assert.Equal("2/2", Get<Text>("CaptiveText/Normal").text);
+        var walking = Get<Transform>("Enemy");
+        Do("wait 1"); // it walks between its walls
         Teleport(104);
         Do("wait 0.1");
         Assert.True(Shown("SuccessMsg"));
         Assert.Contains("[sound] exit-fanfare", Out.ToString());
         Assert.False(SimpleEnemyScript.IsActive);
+        Do("wait 1");
+        float stoppedAt = walking.position.x;
+        Do("wait 0.5");
+        Assert.Equal(stoppedAt, walking.position.x);
         Do("tap Jump");
         Assert.Equal("05BabyMoon", Level);
     }

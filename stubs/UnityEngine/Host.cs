@@ -167,7 +167,7 @@ namespace UnityEngine
         static void Load(string name, bool additive, AsyncOperation op)
         {
             Action build;
-            if (!scenes.TryGetValue(name, out build))
+            if (name == null || !scenes.TryGetValue(name, out build))
             {
                 Debug.LogError("Scene '" + name + "' couldn't be loaded: no builder has that name.");
                 return;

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine, written here: plain 2D physics with boxes only, and 3D trigger
 // boxes for OnTriggerEnter. Bodies fall, move by their velocity, stand on and stop at colliders,
-// and the trigger and collision messages are sent as contacts begin and end.
+// lose sideways speed to friction where they rest, and the trigger and collision messages are
+// sent as contacts begin and end.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,7 +22,22 @@ namespace UnityEngine
         Vector2 force;
         float torque;
 
-        public Vector2 worldCenterOfMass { get { return transform.position; } }
+        /// <summary>The centre of the colliders on the body's object, by their area; its origin without one.</summary>
+        public Vector2 worldCenterOfMass
+        {
+            get
+            {
+                Vector2 sum = Vector2.zero;
+                float area = 0;
+                foreach (var c in gameObject.GetComponents<Collider2D>())
+                {
+                    var b = c.bounds;
+                    sum += (Vector2)b.center * (b.size.x * b.size.y);
+                    area += b.size.x * b.size.y;
+                }
+                return area > 0 ? sum / area : (Vector2)transform.position;
+            }
+        }
 
         public Vector2 GetPointVelocity(Vector2 point)
         {
@@ -255,6 +271,12 @@ namespace UnityEngine
                 float dir = mine.center.y >= other.center.y ? 1 : -1;
                 p.y += y * dir;
                 if (body.velocity.y * dir < 0) body.velocity.y = 0;
+                if (dir > 0)
+                {
+                    // Resting on the collider: friction of the default material (0.4) slows it sideways.
+                    float slow = 0.4f * 9.81f * body.gravityScale * Time.fixedDeltaTime;
+                    body.velocity.x = Math.Sign(body.velocity.x) * Math.Max(0, Math.Abs(body.velocity.x) - slow);
+                }
             }
             else
             {

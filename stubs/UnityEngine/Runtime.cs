@@ -155,6 +155,12 @@ namespace UnityEngine
 
         public void Stop() { playing = false; }
 
+        /// <summary>With playOnAwake, a source with a clip starts as it is enabled.</summary>
+        void OnEnable()
+        {
+            if (playOnAwake && clip != null) Play();
+        }
+
         /// <summary>Plays over the clip without changing it.</summary>
         public void PlayOneShot(AudioClip oneShot) { Speaker(oneShot); }
 
