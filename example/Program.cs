@@ -98,12 +98,16 @@ namespace Example
             return calls == 0 ? "nothing on " + words[0] + " answers " + words[1] : "";
         }
 
-        /// <summary>The screen as text: scene, buttons, texts, HUD, player, enemies, recording.</summary>
+        /// <summary>The screen as text: scene, sounds, buttons, texts, HUD, player, enemies, recording.</summary>
         public static string Screen()
         {
             var text = new System.Text.StringBuilder();
-            text.AppendFormat(CultureInfo.InvariantCulture, "== {0}  time {1:F2}  volume {2}{3}\n", Application.loadedLevelName, Time.time, AudioListener.volume,
-                Time.timeScale == 0 ? "  (time stopped)" : "");
+            var camera = Camera.main;
+            text.AppendFormat(CultureInfo.InvariantCulture, "== {0}  time {1:F2}  volume {2}{3}{4}\n", Application.loadedLevelName, Time.time, AudioListener.volume,
+                camera == null ? "" : "  camera " + (Vector2)camera.transform.position, Time.timeScale == 0 ? "  (time stopped)" : "");
+            var playing = UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(s => s.loop && s.isPlaying)
+                .Select(s => string.Format(CultureInfo.InvariantCulture, "{0} {1:F2}", s.clip.name, s.volume));
+            text.AppendLine("playing: " + string.Join(", ", playing));
             var buttons = UnityEngine.Object.FindObjectsOfType<Button>().Select(b => b.name + (b.interactable ? "" : " (off)"));
             text.AppendLine("buttons: " + string.Join(", ", buttons));
             var shown = UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.text != "" && t.name != "Shadow").Select(t => t.text);
@@ -135,8 +139,10 @@ namespace Example
         {
             var skeleton = go.GetComponent<SkeletonAnimation>();
             if (skeleton == null || skeleton.state == null) return "";
+            var s = skeleton.skeleton;
             return "anim [" + string.Join(" ", skeleton.state.Tracks.Select(t => t.TrackIndex + ":" + t.Animation)) + "]"
-                + (skeleton.skeleton.A < 1 ? string.Format(CultureInfo.InvariantCulture, " alpha {0:F2}", skeleton.skeleton.A) : "");
+                + (s.R != 1 || s.G != 1 || s.B != 1 ? string.Format(CultureInfo.InvariantCulture, s.R == s.G && s.G == s.B ? " tint {0:F2}" : " tint {0:F2} {1:F2} {2:F2}", s.R, s.G, s.B) : "")
+                + (s.A < 1 ? string.Format(CultureInfo.InvariantCulture, " alpha {0:F2}", s.A) : "");
         }
     }
 }

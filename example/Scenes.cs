@@ -248,9 +248,9 @@ namespace Example
 
         /// <summary>
         /// What every level holds: the game master with its characters, camera and listener, the
-        /// level manager, the start, the HUD with its buttons, music, ground and the exit.
+        /// level manager, the start, the HUD with its buttons, music and the walls at both ends.
         /// </summary>
-        static Transform CommonLevel(float left, float right, float startX, float exitX, string nextLevel)
+        static Transform CommonLevel(float left, float right, float startX)
         {
             var prefabs = Prefabs();
             var effect = Obj("Effect", 0, 0, prefabs).transform;
@@ -310,11 +310,16 @@ namespace Example
 
             Solid("WallLeft", left - 1, left, 20, -1, WallLayer);
             Solid("WallRight", right, right + 1, 20, -1, WallLayer);
-            var exit = Obj("Exit", exitX, 0);
+            return prefabs;
+        }
+
+        static GameObject Exit(float x, string nextLevel)
+        {
+            var exit = Obj("Exit", x, 0);
             Add<EndLevelScript>(exit, "nextLevel", nextLevel);
             Set(exit.AddComponent<AudioSource>(), "clip", ExitSound, "playOnAwake", false);
             Box(exit, 2, 3, true, 1.5f);
-            return prefabs;
+            return exit;
         }
 
         static PlayerControllerTouch Player(string name, Transform prefabs, ShotScript shot, Transform effect)
@@ -364,7 +369,8 @@ namespace Example
 
         static void FirstLevel()
         {
-            var prefabs = CommonLevel(-10, 112, 0, 105, "05" + Bosses[0]);
+            var prefabs = CommonLevel(-10, 112, 0);
+            Exit(105, "05" + Bosses[0]);
             var effect = Obj("CoinEffect", 0, 0, prefabs).transform;
             Solid("Ground", -10, 88, 0, -1, GroundLayer);
             Solid("Ground2", 94, 112, 0, -1, GroundLayer);
@@ -388,11 +394,12 @@ namespace Example
             Add<Destroy>(spawned, "destroyTime", 4f);
             Add<Spawner>(Obj("Spawner", 52, 0), "enemies", new[] { spawned });
             var projectile = Obj("EnemyShot", 0, 0, prefabs);
+            projectile.tag = "shooter"; // so the Destroy of an enemy it crosses leaves the enemy
             Add<ShotScript>(projectile, "isEnemyShot", true);
             Add<Rigidbody2D>(projectile, "gravityScale", 0f);
             Box(projectile, 0.4f, 0.4f, true);
             Add<Destroy>(projectile, "destroyTime", 3f);
-            var shooterObj = Obj("Shooter", 60, 1.4f);
+            var shooterObj = Obj("Shooter", 60, 0.5f);
             shooterObj.tag = "shooter";
             Add<shooter>(shooterObj, "projectile", projectile, "speedFactor", 4f, "delay", 2f);
             var spin = Obj("Spin", 64, 3);
@@ -411,7 +418,7 @@ namespace Example
             var jumpBox = Obj("PlayerAudioScript", 84, 0);
             Set(jumpBox.AddComponent<PlayerAudioScript>(), "Source", jumpBox.AddComponent<AudioSource>(), "jump", JumpSound);
             var fader = Obj("VolumeFader", 86, 0);
-            Add<AudioSource>(fader, "clip", Wind, "loop", true, "playOnAwake", false);
+            Add<AudioSource>(fader, "clip", Wind, "loop", true);
             fader.AddComponent<VolumeFader>();
             Obj("Recorder").AddComponent<ForceStartRecording>();
             var gizmo = Obj("Gizmo", 0, 5);
@@ -424,7 +431,9 @@ namespace Example
         /// <summary>An arena with the boss between its limits, made for each boss alike.</summary>
         static void BossScene(string bossName, string nextLevel)
         {
-            var prefabs = CommonLevel(-15, 15, -8, 13, nextLevel);
+            // Before the game master, so the characters take the hit points it resets.
+            if (bossName == "Hubbo") Obj("ResetPersistentGameplayData").AddComponent<ResetPersistentGameplayData>();
+            var prefabs = CommonLevel(-15, 15, -8);
             Solid("Ground", -15, 15, 0, -1, GroundLayer);
             var effect = Obj("CoinEffect", 0, 0, prefabs).transform;
             var shotPrefab = Obj("BossShot", 0, 0, prefabs);
@@ -445,10 +454,13 @@ namespace Example
             if (bossName == "RazorClaw") go.AddComponent<BossShooter>();
             var boss = (BossBase)go.AddComponent(Type.GetType(bossName + ", Game"));
             Box(go, 2, 3, false, 1.5f);
-            Set(go.GetComponent<EnemyHealthScript>(), "hp", 20);
+            Set(go.GetComponent<EnemyHealthScript>(), "hp", bossName == "Lunifer" ? 30 : 20);
             var defeated = Label("BossDefeated", Obj("Defeated").transform, bossName + " defeated!").gameObject;
+            var exit = Exit(13, nextLevel);
+            defeated.SetActive(false);
+            exit.SetActive(false);
             Set(boss, "LeftLimit", Obj("LeftLimit", -10, 0).transform, "RightLimit", Obj("RightLimit", 10, 0).transform,
-                "HittedClips", new[] { BossHit }, "EnableObjects", new[] { defeated }, "coinValue", 50,
+                "HittedClips", new[] { BossHit }, "EnableObjects", new[] { defeated, exit }, "coinValue", 50,
                 "coinEffect", effect, "DeathSoundClip", EnemyDeath);
             var shooter = go.GetComponent<BossShooterBase>();
             var fireSource = Obj("FireSource", -1.5f, 2, go.transform).transform;
@@ -475,7 +487,6 @@ namespace Example
                     Set(boss, "Attack1Range", Obj("Attack1Range", 1.5f, 2, go.transform).transform,
                         "Attack3Range", Obj("Attack3Range", 4, 0, go.transform).transform, "Shots", shots);
                     Obj("TestBossObj").AddComponent<TestBossObj>();
-                    Obj("ResetPersistentGameplayData").AddComponent<ResetPersistentGameplayData>();
                     break;
                 case "IceAndFire":
                     Set(boss, "HeightLimit", height, "Attack3Range", Obj("Attack3Range", 3, 0, go.transform).transform,

@@ -11,6 +11,7 @@ public class BossJobTests : GameTest
         {
             string name = Scenes.Bosses[i];
             Start(Scenes.Names[i + 4]);
+            Assert.False(Shown("BossDefeated") || Object.FindObjectOfType<EndLevelScript>() != null, name + " hides its EnableObjects");
             if (name == "RazorClaw")
             {
                 Assert.False(Shown("RazorClaw") || Shown("Block"));
@@ -28,6 +29,7 @@ public class BossJobTests : GameTest
             }
             Assert.True(minX < startX - 1, name + " follows the player");
             Assert.NotEmpty(boss.Animation.state.Tracks);
+            if (name == "Lunifer") Assert.Contains(boss.Animation.state.GetCurrent(1).Animation, new[] { "Attack1", "Attack2" });
 
             int hp = boss.Health.hp;
             Do("tap Right", "wait 0.8", "tap Stop");
@@ -42,6 +44,9 @@ public class BossJobTests : GameTest
             Assert.False(Shown(name), name + " dies");
             Assert.Equal(score + 50, GameMaster.instance.CurrentScore);
             Assert.True(Shown("BossDefeated"));
+            Teleport(13);
+            Do("wait 0.1");
+            Assert.True(Shown("SuccessMsg"), name + "'s exit opens");
             if (name == "RazorClaw") Assert.False(Shown("Block"));
         }
     }
@@ -89,8 +94,10 @@ public class BossJobTests : GameTest
         Do("wait 2");
         Assert.Contains(Object.FindObjectsOfType<BossShotFollow>(), shot => shot.transform.right.y != 0);
 
-        Start("07Hubbo");
+        Player.Health.ApplyDamage(6);
+        SceneLoader.Load("07Hubbo", true);
         Do("wait 0.1");
+        Assert.Equal(10, Player.Health.Hitpoints);
         Assert.False(Shown("TestBossObj"));
     }
 }

@@ -237,7 +237,13 @@ public class LevelJobTests : GameTest
         Assert.Contains(Object.FindObjectsOfType<Transform>(), t => t.name == "CoinEffect(Clone)");
 
         Do("wait 4.7");
-        Assert.Equal("SpawnedEnemy(Clone)", Object.FindObjectOfType<SimpleEnemyScript>().name);
+        var walker = Object.FindObjectOfType<SimpleEnemyScript>();
+        Assert.Equal("SpawnedEnemy(Clone)", walker.name);
+        var enemyShot = Object.FindObjectsOfType<ShotScript>().Where(s => s.isEnemyShot).OrderBy(s => s.transform.position.x).Last();
+        float shotAt = 0;
+        for (int i = 0; i < 100 && enemyShot != null; i++, Do("wait 0.02")) shotAt = enemyShot.transform.position.x;
+        Assert.InRange(shotAt - walker.transform.position.x, -1, 1);
+        Assert.Equal(1, walker.GetComponent<EnemyHealthScript>().hp);
         Assert.True(Get<Transform>("Spin").right.y > 0, "Spin turns its body");
     }
 

@@ -46,7 +46,8 @@ public class MoreJobTests : GameTest
 
         Start("04Level1");
         Do("wait 1");
-        Assert.InRange(Get<AudioSource>("VolumeFader").volume, 0.4f, 0.6f);
+        var wind = Get<AudioSource>("VolumeFader");
+        Assert.True(wind.isPlaying && wind.volume > 0.4f && wind.volume < 0.6f, "the wind plays on awake and fades in");
         Do("send PlayerAudioScript PlayJumpSound", "send PlayerAudioScript PlayJumpSound");
         Assert.Equal(1, Count("[sound] jump"));
         Do("wait 1.5", "tap Jump", "tap Shoot", "wait 2.5", "tap Jump");
