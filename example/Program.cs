@@ -140,8 +140,9 @@ namespace Example
             var skeleton = go.GetComponent<SkeletonAnimation>();
             if (skeleton == null || skeleton.state == null) return "";
             var s = skeleton.skeleton;
+            string tint = s.R == s.G && s.G == s.B ? " tint {0:F2}" : " tint {0:F2} {1:F2} {2:F2}";
             return "anim [" + string.Join(" ", skeleton.state.Tracks.Select(t => t.TrackIndex + ":" + t.Animation)) + "]"
-                + (s.R != 1 || s.G != 1 || s.B != 1 ? string.Format(CultureInfo.InvariantCulture, s.R == s.G && s.G == s.B ? " tint {0:F2}" : " tint {0:F2} {1:F2} {2:F2}", s.R, s.G, s.B) : "")
+                + (s.R != 1 || s.G != 1 || s.B != 1 ? string.Format(CultureInfo.InvariantCulture, tint, s.R, s.G, s.B) : "")
                 + (s.A < 1 ? string.Format(CultureInfo.InvariantCulture, " alpha {0:F2}", s.A) : "");
         }
     }
