@@ -171,7 +171,10 @@ public class JobTests : GameTest
         Assert.Equal(1, Count("[sound] jump"));
         Assert.Equal("Idle", Player.GetComponent<SkeletonAnimation>().AnimationName);
         Do("wait 4");
-        Assert.Contains("[sound] idle", Out.ToString());
+        int idle = Count("[sound] idle");
+        Assert.NotEqual(0, idle);
+        Do("tap Shoot", "wait 4.1");
+        Assert.Equal(idle + 1, Count("[sound] idle"));
     }
 
     [Fact]

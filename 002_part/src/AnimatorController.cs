@@ -18,6 +18,7 @@ public class AnimatorController : MonoBehaviour
 	private Transform myTrans;
 	private Vector3 artScaleCache;
 	private bool idle;
+	private Coroutine idleSFX;
 
 	void Skeleton_Complete (Spine.AnimationState state, int trackIndex, int loopCount)
 	{
@@ -25,15 +26,17 @@ public class AnimatorController : MonoBehaviour
 
 	public void PlayIdleAnimation()
 	{
-		// Skips when Idle is already set, so the idle-sound coroutine is not started twice.
-		if (Skeleton.AnimationName == Idle) {
+		// Skips while Idle is set and its sounds run. Back to Idle after a layered jump or attack,
+		// the old idle-sound coroutine is stopped before a new one starts, so only one runs.
+		if (Skeleton.AnimationName == Idle && idle) {
 			return;
 		}
 
 		this.idle = true;
 		Skeleton.loop = true;
 		Skeleton.AnimationName = Idle;
-		StartCoroutine(doIdleSFX());
+		if (idleSFX != null) StopCoroutine(idleSFX);
+		idleSFX = StartCoroutine(doIdleSFX());
 	}
 
 	IEnumerator doIdleSFX()

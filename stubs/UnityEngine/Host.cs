@@ -388,6 +388,12 @@ namespace UnityEngine
             return co;
         }
 
+        internal static void StopCoroutine(Coroutine co)
+        {
+            co.done = true;
+            coroutines.Remove(co);
+        }
+
         static void Step(Coroutine co)
         {
             if (!coroutines.Contains(co)) return;

@@ -137,6 +137,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
+        public void StopCoroutine(Coroutine routine) { Host.StopCoroutine(routine); }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
