@@ -2,7 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Entry point for on-screen buttons; while paused every control but pause and exit does nothing.
+/// Entry point for on-screen buttons; while paused every control but pause, exit and stop does
+/// nothing. A stop still counts, so a move button released while paused doesn't keep moving.
 /// </summary>
 public class InputController : MonoBehaviour {
 	[SerializeField]
@@ -101,10 +102,6 @@ public class InputController : MonoBehaviour {
 
 	public void StopMoving ()
 	{
-		if (this.PauseController.Paused)
-		{
-			return;
-		}
 		this.PlayerController.StartMoving(0);
 	}
 
