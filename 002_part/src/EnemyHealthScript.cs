@@ -14,7 +14,8 @@ public class EnemyHealthScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Every hit stuns, even one that kills; hp may go below zero.
+	/// Every hit stuns, even one that kills; hp may go below zero. Only the hit that takes hp to
+	/// zero or below kills, so hits before the delayed destroy don't kill again.
 	/// </summary>
 	public void Damage(int damageCount)
 	{
@@ -22,7 +23,7 @@ public class EnemyHealthScript : MonoBehaviour
 		
 		Enemy.Stun();
 		
-		if (hp <= 0)
+		if (hp <= 0 && hp + damageCount > 0)
 		{
 			this.Enemy.KillEnemy();
 		}
