@@ -14,20 +14,25 @@ public class BossJobTests : GameTest
             Assert.False(Shown("BossDefeated") || Object.FindObjectOfType<EndLevelScript>() != null, name + " hides its EnableObjects");
             if (name == "RazorClaw")
             {
-                Assert.False(Shown("RazorClaw") || Shown("Block"));
+                Do("tap Right", "tap Stop", "tap Shoot", "wait 1");
+                Assert.False(Shown("RazorClaw") || Shown("Block"), "a shot doesn't start the fight");
                 Do("tap Right", "wait 1.7", "tap Stop");
                 Assert.True(Shown("RazorClaw") && Shown("Block"));
                 Do("tap Left", "wait 0.2", "tap Right", "tap Stop");
             }
             var boss = Object.FindObjectOfType<BossBase>();
             float startX = boss.transform.position.x, minX = startX;
+            bool walkRunsOn = false;
             for (int t = 0; t < 16; t++)
             {
+                var walk = boss.Animation.state.GetCurrent(0);
                 Do("wait 0.5");
+                walkRunsOn |= walk != null && walk == boss.Animation.state.GetCurrent(0);
                 minX = System.Math.Min(minX, boss.transform.position.x);
                 Assert.InRange(boss.transform.position.x, boss.LeftLimit.position.x - 0.1f, boss.RightLimit.position.x + 0.1f);
             }
             Assert.True(minX < startX - 1, name + " follows the player");
+            Assert.True(walkRunsOn, name + "'s walk isn't restarted every step");
             Assert.NotEmpty(boss.Animation.state.Tracks);
             if (name == "Lunifer") Assert.Contains(boss.Animation.state.GetCurrent(1).Animation, new[] { "Attack1", "Attack2" });
 

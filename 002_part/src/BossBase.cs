@@ -173,7 +173,10 @@ public abstract class BossBase : EnemyBase {
 			return;
 		}
 
-		Animation.state.SetAnimation(0, WalkAnimName, true);
+		// Set only when another animation is on, so the walk is not restarted every step.
+		if (Animation.AnimationName != WalkAnimName) {
+			Animation.state.SetAnimation(0, WalkAnimName, true);
+		}
 
 		var enemyPos = transform.position;
 		var playerPos = this.Player.transform.position;

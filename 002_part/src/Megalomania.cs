@@ -188,7 +188,9 @@ public class Megalomania : BossBase {
         if (!enableWalkUnderHook) {
             return;
         }
-        Animation.state.SetAnimation(0, WalkAnimName, true);
+        if (Animation.AnimationName != WalkAnimName) {
+            Animation.state.SetAnimation(0, WalkAnimName, true);
+        }
         Vector3 position = transform.position;
         Vector3 delta = Hook.position - position;
         delta.y = 0;

@@ -5,8 +5,11 @@ public abstract class PlayerTriggerBase : MonoBehaviour
 {
 	void OnTriggerEnter2D(Collider2D other)
 	{
-		// Any collider entering runs TriggerActivated, and subclasses decide the outcome.
-		TriggerActivated();
+		// Only the player entering runs TriggerActivated, and subclasses decide the outcome.
+		if (other.tag == "Player")
+		{
+			TriggerActivated();
+		}
 	}
 
 	protected abstract void TriggerActivated();
