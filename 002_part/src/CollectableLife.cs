@@ -6,8 +6,8 @@ public class CollectableLife : Collectables {
 
     public override void ApplyCollectable() {
         base.ApplyCollectable();
-        // Adds exactly one life and saves at once.
-        SavedGame.Instance.Lives++;
+        // Adds NumberOfLives lives and saves at once.
+        SavedGame.Instance.Lives += NumberOfLives;
         SavedGame.Instance.Save();
     }
 

@@ -57,11 +57,14 @@ public class Flicker : MonoBehaviour
 
 	/// <summary>
 	/// Disabling stops the coroutine, so brightness and the flag are reset here or the next Flick
-	/// would be ignored.
+	/// would be ignored. With no flicker running, brightness is left as it is.
 	/// </summary>
 	void OnDisable()
 	{
-		flickering = false;
-		BrightableSkeleton.Brightness = cachedBrighness;
+		if (flickering)
+		{
+			flickering = false;
+			BrightableSkeleton.Brightness = cachedBrighness;
+		}
 	}
 }

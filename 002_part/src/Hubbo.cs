@@ -52,7 +52,8 @@ public class Hubbo : BossBase {
         enableFollowPlayer = false;
         enableFlip = false;
         yield return new WaitForSeconds(0.1f);
-        int howMany = Random.Range(1, 2);
+        // One or two swings: int Random.Range excludes its upper bound.
+        int howMany = Random.Range(1, 3);
         for (int i = 0; i < howMany; i++) {
             Animation.state.SetAnimation(1, "Attack1", false);
             yield return new WaitForSeconds(0.5f);
