@@ -35,7 +35,9 @@ public class AnimatorController : MonoBehaviour
 		this.idle = true;
 		Skeleton.loop = true;
 		Skeleton.AnimationName = Idle;
-		if (idleSFX != null) StopCoroutine(idleSFX);
+		if (idleSFX != null) {
+			StopCoroutine(idleSFX);
+		}
 		idleSFX = StartCoroutine(doIdleSFX());
 	}
 
