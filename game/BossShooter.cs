@@ -19,7 +19,7 @@ public class BossShooter : BossShooterBase {
 	{
 		OnShooting();
 		yield return new WaitForSeconds(.15f);
-		var shot = Instantiate(this.ShotPrefab) as BossShot;
+		var shot = Instantiate(this.ShotPrefab);
 		shot.transform.position = this.FireSource.position;
 		// Aimed at the player's position at spawn time, and the shot does not track.
 		var delta = this.Player.transform.position - shot.transform.position;

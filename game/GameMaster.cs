@@ -233,17 +233,12 @@ public class GameMaster : MonoBehaviour
 
 		// Makes sure one recording object exists, so InputController can read
 		// EveryplayRecording.Instance in its Start.
-		EveryplayRecording everyPlay = null;
 		if (EveryplayRecording.Instance == null)
 		{
-			everyPlay = new GameObject() 
+			new GameObject() 
 			{ 
 				name = "EveryPlayRecording"
 			}.AddComponent<EveryplayRecording>();
-		}
-		else
-		{
-			everyPlay = EveryplayRecording.Instance;
 		}
 	}
 

@@ -23,7 +23,7 @@ public class MegalomaniaShooter : BossShooterBase {
 		yield return new WaitForSeconds(.15f);
 		var delta = this.FireTarget.position - this.FireSource.position;
 
-		var shot = Instantiate(this.ShotPrefab) as BossShot;
+		var shot = Instantiate(this.ShotPrefab);
 		shot.transform.position = this.FireSource.position;
 		var elapsedTime = 0f;
 		var totalTime = .25f;

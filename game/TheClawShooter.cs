@@ -25,7 +25,7 @@ public class TheClawShooter : BossShooterBase {
 	{
 		OnShooting();
 		yield return new WaitForSeconds(.15f);
-		var shot = Instantiate(this.ShotPrefab) as BossShot;
+		var shot = Instantiate(this.ShotPrefab);
 		shot.transform.position = this.FireSource.position;
 		var delta = this.Player.transform.position - shot.transform.position;
 		// Mirrors x toward the player and keeps y. (0.6, 0.8) with the player on the left becomes
