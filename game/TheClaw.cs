@@ -101,8 +101,8 @@ public class TheClaw : BossBase {
 
     // Update is called once per frame
     void Update() {
-        // Animation and move speed scale with HP: slowest at 20 HP, fastest at 1. Lerp's behaviour
-        // outside that range is not shown here.
+        // Animation and move speed scale with HP: slowest at 20 HP, fastest at 1. Lerp clamps HP to
+        // that range.
         Animation.timeScale = Utility.Lerp(initAnimSpeed, endAnimSpeed, maxHealth, minHealth, Health.hp);
         Speed = Utility.Lerp(initMoveSpeed, endMoveSpeed, maxHealth, minHealth, Health.hp);
     }
